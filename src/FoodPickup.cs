@@ -1,0 +1,51 @@
+using UnityEngine;
+
+public class FoodPickup : MonoBehaviour {
+
+	// Use this for initialization
+	void Start () {
+	
+	}
+	
+	// Update is called once per frame
+	void Update () {
+	
+	}
+	
+	void OnTriggerEnter(Collider other)
+	{
+		if(other.gameObject.tag == "Player")
+		{
+				Vector3 pickupPos = transform.position;
+				pickupPos.y+=0.5f;
+			GameFactory.CreatePickupEffect(pickupPos);
+			
+			// Gain is 0.4 to 0.8; whatever would push Food above 1 becomes health. For example,
+			// Food 0.9 plus 0.5 gives 0.4 health.
+			float healthIncrement = 0.4f + UnityEngine.Random.value*0.4f;
+			
+			float newV = (GameModel.Food+healthIncrement) -1f;
+			// Food gets an extra 0.1 beyond the increment used for the overflow.
+			GameModel.Food+=healthIncrement+0.1f;
+			
+			if(newV > 0)
+			{
+				GameModel.AddHealth(newV);
+			}
+			
+			GameModel.LogFlurryEvent("Pickup Food");
+			Destroy(this.gameObject);
+		}
+		
+		// Runs for any collider, not only the player, so something else entering the trigger can
+		// also restart the spawner's empty timer.
+		if(transform.parent != null)
+		{
+			FoodSpawner fs = transform.parent.GetComponent<FoodSpawner>();
+			if(fs != null)
+			{
+				fs.StartEmpty();
+			}
+		}
+	}
+}
