@@ -151,8 +151,7 @@ public class GameController : MonoBehaviour {
 				}
 				
 				_enemySpawner.enabled = false;
-				// Survival mode restarts the scene 1 s after death instead of showing a game over
-				// screen.
+				// The game over screen appears 1 s after death.
 				Invoke("SetGameOverUI",1f);
 			
 			}
@@ -160,7 +159,7 @@ public class GameController : MonoBehaviour {
 	private void SetGameOverUI()
 	{
 		
-		Application.LoadLevel(Application.loadedLevelName);
+		_gameView.SetGameOverUI();
 	}
 	
 	private void GameOverAction()

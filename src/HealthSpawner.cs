@@ -50,6 +50,6 @@ public class HealthSpawner : MonoBehaviour
 	
 	private void NextTimer() {
 		// The integer overload excludes the maximum, so the result is from 10 to 49.
-		_timer = Random.Range(10, 50);
+		_timer = UnityEngine.Random.Range(10, 50);
 	}
 }

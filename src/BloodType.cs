@@ -1,0 +1,5 @@
+public enum BloodType
+{
+	Red,
+	Green
+}

@@ -1,0 +1,6 @@
+public enum FoodTypes
+{
+	Apple,
+	Burger,
+	Meat
+}

@@ -1,0 +1,6 @@
+public enum LevelLightingStyle
+{
+	Day,
+	Evening,
+	Night
+}

@@ -1,0 +1,9 @@
+/// <summary>
+/// Pistols and rifles fire single shots; the other categories fire continuously.
+/// </summary>
+public enum WeaponCategory
+{
+	Pistol,
+	Rifle,
+	MachineGun
+}

@@ -1,0 +1,8 @@
+public enum WeaponTypes
+{
+	None,
+	Pistol1,
+	Pistol2,
+	MachineGun,
+	Sniper
+}
