@@ -178,7 +178,7 @@ public static class Scenes
 		Add<MainMenuController>(Obj("MainMenu"), "_levelMenu", Show(Obj("LevelMenu", null, false)));
 	}
 
-	private static GameObject Player()
+	public static GameObject Player()
 	{
 		GameObject player = Obj("Player");
 		player.tag = "Player";
