@@ -72,7 +72,12 @@ public static class Program
 			{
 				throw new InvalidOperationException("no " + handler[0] + " in the scene");
 			}
-			type.GetMethod(handler[1]).Invoke(target, BindingFlags.DoNotWrapExceptions, null, null, null);
+			MethodInfo method = type.GetMethod(handler[1]);
+			if (method == null)
+			{
+				throw new InvalidOperationException("no " + words[1] + " method");
+			}
+			method.Invoke(target, BindingFlags.DoNotWrapExceptions, null, null, null);
 			EngineHost.Frame();
 			break;
 		default:

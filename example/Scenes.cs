@@ -42,7 +42,7 @@ public static class Scenes
 		}
 		foreach (WeaponTypes weapon in Enum.GetValues(typeof(WeaponTypes)))
 		{
-			EngineHost.RegisterPrefab("Game/WeaponPickups/Pickup" + weapon, () => Floating("Pickup" + weapon));
+			EngineHost.RegisterPrefab("Game/WeaponPickups/Pickup" + weapon, () => Trigger<WeaponPickup>(Floating("Pickup" + weapon), 1.5f, "_weapon", weapon).gameObject);
 		}
 		foreach (FoodTypes food in Enum.GetValues(typeof(FoodTypes)))
 		{
@@ -168,7 +168,7 @@ public static class Scenes
 		GameObject sign = At(Obj("Sign"), new Vector3(5f, 0f, 20f)).gameObject;
 		Add<LookAtStickman>(sign);
 		Add<SetRandomTextTk2d>(sign, "_texts", new[] { "Go!", "Run!" }, "_renderer", Add<Renderer>(sign));
-		At(Floating("FloatingWeapon"), new Vector3(-5f, 1f, 10f));
+		Object.Instantiate(Resources.Load("Game/WeaponPickups/PickupMachineGun"), new Vector3(0f, 1f, 8f), Quaternion.identity);
 		Add<PreloadStuff>(Obj("PreloadStuff"), "_textures", new[] { new Texture2D() });
 	}
 

@@ -103,6 +103,7 @@ public class GameControllerLevels : MonoBehaviour {
 			SetGameWin();
 		}
 		GameModel.TimeSurvived+=Time.deltaTime;
+		_gameView.UpdateTimeSurvived();
 		
 		if(GameModel.EnemiesList != null)
 			if(GameModel.EnemiesList.Count == 0)

@@ -128,6 +128,7 @@ public class EnemyTests : SceneTest
 	public void ThePlayer()
 	{
 		StickmanController player = Player(Vector3.zero);
+		GameFactory.CreateWeaponPickup(WeaponTypes.MachineGun, new Vector3(5f, 1f, 0f));
 		EngineHost.Hold("Horizontal", 1f);
 		EngineHost.Run(1f);
 		EngineHost.Hold("Horizontal", 0f);
@@ -136,8 +137,6 @@ public class EnemyTests : SceneTest
 
 		EnemyStickmanZombie zombie = Spawn<EnemyStickmanZombie>("Game/EnemyZombie", new Vector3(25f, 0f, 0f));
 		EngineHost.Run(0.05f);
-		GameModel.ActiveWeapon = WeaponTypes.MachineGun;
-		GameModel.CollectWeaponInvoke(WeaponTypes.MachineGun);
 		GameModel.Ammo = 1f;
 		player.OnShoot();
 		Assert.Equal(0f, GameModel.Ammo);

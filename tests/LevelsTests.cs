@@ -1,3 +1,4 @@
+using System;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -15,6 +16,8 @@ public class LevelsTests : SceneTest
 		Assert.Equal(5, GameModel.EnemiesList.Count);
 		Assert.True(Shown("EveningLight"));
 		Assert.False(Shown("DayLight"));
+		EngineHost.Run(1f);
+		Assert.Equal("Survived" + Environment.NewLine + "1.2", Label("TimeSurvived").text);
 
 		GameModel.Player.transform.position = new Vector3(0f, 0f, 80f);
 		EngineHost.Frame();

@@ -228,15 +228,27 @@ public class SurvivalTests : SceneTest
 	}
 
 	[Fact]
-	public void Hud()
+	public void WeaponPickups()
 	{
 		Load("Survival");
 		EngineHost.Run(0.2f);
 		Assert.False(Shown("Ammo"));
-		Assert.True(Shown("ShootButton"));
-		GameModel.ActiveWeapon = WeaponTypes.MachineGun;
-		GameModel.CollectWeaponInvoke(WeaponTypes.MachineGun);
+		GameObject pickup = WalkOverWeapon(WeaponTypes.MachineGun);
+		Assert.True(pickup == null);
+		Assert.Equal(1, Count("Pickup(Clone)"));
+		Assert.Equal(WeaponTypes.MachineGun, GameModel.ActiveWeapon);
+		Assert.Equal(100f, GameModel.Ammo);
 		Assert.True(Shown("Ammo"));
+		Assert.Equal(1f, Named("Ammo").GetComponent<Slider>().value);
+		Assert.True(Shown("ShootButton"));
+	}
+
+	[Fact]
+	public void Hud()
+	{
+		Load("Survival");
+		EngineHost.Run(0.2f);
+		WalkOverWeapon(WeaponTypes.MachineGun);
 		GameModel.Player.OnShoot();
 		EngineHost.Frame();
 		Assert.Equal(0.99f, Named("Ammo").GetComponent<Slider>().value, 3);
