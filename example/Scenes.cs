@@ -42,7 +42,7 @@ public static class Scenes
 		}
 		foreach (WeaponTypes weapon in Enum.GetValues(typeof(WeaponTypes)))
 		{
-			EngineHost.RegisterPrefab("Game/WeaponPickups/Pickup" + weapon, () => Trigger<WeaponPickup>(Floating("Pickup" + weapon), 1.5f, "_weapon", weapon).gameObject);
+			EngineHost.RegisterPrefab("Game/WeaponPickups/Pickup" + weapon, () => Trigger<WeaponPickup>(Floating("Pickup" + weapon), 2f, "_weapon", weapon).gameObject);
 		}
 		foreach (FoodTypes food in Enum.GetValues(typeof(FoodTypes)))
 		{
