@@ -64,6 +64,12 @@ public class EnemyBase : MonoBehaviour
 	/// </summary>
 	public void GetDamage(float amount, bool byPlayer)
 	{
+		// A dead enemy takes no more damage, so a second hit in the frame before it is destroyed
+		// does not make it die again.
+		if (_health < 0)
+		{
+			return;
+		}
 		_health -= amount;
 		OnGetDamage(byPlayer);
 		// Death needs health strictly below zero. Health at exactly zero survives, so with 1

@@ -140,9 +140,9 @@ public class EnemySpider : EnemyBase
 		}
 		UpdateCanSeePlayer();
 		float num = 0f;
-		_agent.SetDestination(_target.position);
 		if (_target != null)
 		{
+			_agent.SetDestination(_target.position);
 			num = Vector3.Distance(base.transform.position, _target.position);
 			// The spider keeps closing in until it is inside its shooting radius and has had line
 			// of sight for 1.3 seconds in a row.
@@ -247,7 +247,7 @@ public class EnemySpider : EnemyBase
 			{
 				StartFollow();
 			}
-			if (_characterAnimation["Shoot"].time == 0f && _canSeePlayer)
+			else if (_characterAnimation["Shoot"].time == 0f && _canSeePlayer)
 			{
 				StartShoot();
 			}

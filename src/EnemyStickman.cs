@@ -150,10 +150,9 @@ public class EnemyStickman : EnemyBase
 		_target = GameModel.Player.transform;
 		WeaponsModel.Init();
 		Array values = Enum.GetValues(typeof(WeaponTypes));
-		System.Random random = new System.Random();
 		// Draws a uniform random enum value. None and Sniper are replaced with MachineGun, so
 		// MachineGun comes up more often.
-		_weapon = (WeaponTypes)values.GetValue(random.Next(values.Length));
+		_weapon = (WeaponTypes)values.GetValue(UnityEngine.Random.Range(0, values.Length));
 		if (_weapon == WeaponTypes.None || _weapon == WeaponTypes.Sniper)
 		{
 			_weapon = WeaponTypes.MachineGun;
@@ -186,14 +185,14 @@ public class EnemyStickman : EnemyBase
 
 	private void StartFollow()
 	{
-		_weaponsView.SetWeaponFiring(isFiring: false, forceAssign: true, GameModel.ActiveWeapon);
+		_weaponsView.SetWeaponFiring(isFiring: false, forceAssign: true, _weapon);
 		_characterAnimationLegs.Play("Run");
 		_action = ActionFollow;
 	}
 
 	private void StartIdle()
 	{
-		_weaponsView.SetWeaponFiring(isFiring: false, forceAssign: true, GameModel.ActiveWeapon);
+		_weaponsView.SetWeaponFiring(isFiring: false, forceAssign: true, _weapon);
 		_agent.SetDestination(base.transform.position);
 		_characterAnimationLegs.Play("Idle");
 		_action = ActionIdle;
@@ -217,12 +216,12 @@ public class EnemyStickman : EnemyBase
 
 	public void PauseFiring()
 	{
-		_weaponsView.SetWeaponFiring(isFiring: false, forceAssign: true, GameModel.ActiveWeapon);
+		_weaponsView.SetWeaponFiring(isFiring: false, forceAssign: true, _weapon);
 	}
 
 	public void ShootStop()
 	{
-		_weaponsView.SetWeaponFiring(isFiring: false, forceAssign: true, GameModel.ActiveWeapon);
+		_weaponsView.SetWeaponFiring(isFiring: false, forceAssign: true, _weapon);
 		StartIdle();
 	}
 
@@ -285,8 +284,8 @@ public class EnemyStickman : EnemyBase
 		position.y += 2f;
 		if (Physics.Raycast(position, _target.position - position, out hitInfo))
 		{
-			// Any hit object with a parent also counts as visible, not only the target itself.
-			if (hitInfo.transform == _target || hitInfo.transform.parent)
+			// A hit on a child of the target, such as its hit zone, also counts as visible.
+			if (hitInfo.transform == _target || hitInfo.transform.parent == _target)
 			{
 				_canSeeTarget = true;
 			}
@@ -387,7 +386,7 @@ public class EnemyStickman : EnemyBase
 			{
 				StartFollow();
 			}
-			if (_characterAnimationTop[ShootAnimationName].time == 0f && _canSeeTarget)
+			else if (_characterAnimationTop[ShootAnimationName].time == 0f && _canSeeTarget)
 			{
 				StartShoot();
 			}

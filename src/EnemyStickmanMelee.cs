@@ -259,9 +259,9 @@ public class EnemyStickmanMelee : EnemyBase
 		base.transform.LookAt(_target);
 		// Keeps only the yaw, so the body does not tilt towards a target that is higher or lower.
 		base.transform.eulerAngles = new Vector3(0f, base.transform.eulerAngles.y, 0f);
-		float num = Vector3.Distance(base.transform.position, _target.position);
 		if (_target != null)
 		{
+			float num = Vector3.Distance(base.transform.position, _target.position);
 			if (num > _minAttackDist + 1f)
 			{
 				StartFollow();

@@ -11,7 +11,7 @@ public class EnemyStickmanZombie : EnemyBase {
 
 	private const string JUMP_START = "JumpStart";
 
-	private static string ATTACK = "Attack";
+	private string ATTACK = "Attack";
 
 	private System.Action _action;
 
@@ -30,7 +30,7 @@ public class EnemyStickmanZombie : EnemyBase {
 	[SerializeField]
 	private Animation _characterAnimation;
 	
-	private static string MOVE = "Run";
+	private string MOVE = "Run";
 
 	private float _minAttackDist = 3f;
 
@@ -73,8 +73,6 @@ public class EnemyStickmanZombie : EnemyBase {
 		_walkIndex = UnityEngine.Random.Range(0,3);
 		if(_walkIndex ==2)
 		{
-			// MOVE and ATTACK are static, so every zombie's Init overwrites the clip names for all
-			// zombies; the latest one to initialise sets the shared clips.
 			MOVE = "Run";
 		}
 		else

@@ -35,16 +35,15 @@ public class FoodPickup : MonoBehaviour {
 			
 			GameModel.LogFlurryEvent("Pickup Food");
 			Destroy(this.gameObject);
-		}
-		
-		// Runs for any collider, not only the player, so something else entering the trigger can
-		// also restart the spawner's empty timer.
-		if(transform.parent != null)
-		{
-			FoodSpawner fs = transform.parent.GetComponent<FoodSpawner>();
-			if(fs != null)
+			
+			// Only the player's pickup starts the spawner's empty timer.
+			if(transform.parent != null)
 			{
-				fs.StartEmpty();
+				FoodSpawner fs = transform.parent.GetComponent<FoodSpawner>();
+				if(fs != null)
+				{
+					fs.StartEmpty();
+				}
 			}
 		}
 	}

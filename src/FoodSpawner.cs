@@ -35,8 +35,7 @@ public class FoodSpawner : MonoBehaviour {
 		
 		
 		var values = Enum.GetValues(typeof(FoodTypes));
-		System.Random random = new System.Random();
-		FoodTypes type = (FoodTypes)values.GetValue(random.Next(values.Length));
+		FoodTypes type = (FoodTypes)values.GetValue(UnityEngine.Random.Range(0, values.Length));
 	
 		GameObject go = GameFactory.CreateFoodPickup(type,transform.position);
 		GameFactory.CreatePickupSpawnEffect(transform.position);

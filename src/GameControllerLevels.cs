@@ -124,7 +124,7 @@ public class GameControllerLevels : MonoBehaviour {
 	public void SetGameWin()
 	{
 		
-			if(_action != GameWinAction)
+			if(_action == GameAction)
 			{
 				// Freezing time also stops pending Invoke calls until timeScale is restored.
 				Time.timeScale = 0;

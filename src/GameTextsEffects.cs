@@ -11,8 +11,7 @@ using Random = UnityEngine.Random;
 public class GameTextsEffects : MonoBehaviour
 {
     /// <summary>
-    /// Nothing in this class advances this timer, so it stays at 0 and every later kill counts as
-    /// quick.
+    /// Seconds since the last kill, advanced in Update.
     /// </summary>
     private float _timerLastKill = 0;
 
@@ -68,6 +67,8 @@ public class GameTextsEffects : MonoBehaviour
 
     private void Update()
     {
+        _timerLastKill += Time.deltaTime;
+
         // Key K simulates a kill.
         if (Input.GetKeyDown(KeyCode.K))
         {

@@ -32,16 +32,16 @@ public class HealthPickup : MonoBehaviour
 			GameFactory.CreatePickupEffect(pos);
 			// Heals between 0.3 and 0.8 of full health, and the result is capped at 1.
 			GameModel.AddHealth( Random.value * 0.5f + 0.3f );
-		}
 
-		// This block runs for any collider, not only the player, so any touch consumes the pickup.
-		if ( transform.parent != null ) {
-			HealthSpawner spawner = transform.parent.GetComponent<HealthSpawner>();
-			if ( spawner != null ) {
-				spawner.StartEmpty();
+			// Only the player's touch consumes the pickup.
+			if ( transform.parent != null ) {
+				HealthSpawner spawner = transform.parent.GetComponent<HealthSpawner>();
+				if ( spawner != null ) {
+					spawner.StartEmpty();
+				}
 			}
+			gameObject.SetActive(false);
 		}
-		gameObject.SetActive(false);
 	}
 
 }

@@ -1,5 +1,6 @@
 using System.Linq;
 using UnityEngine;
+using UnityEngine.AI;
 using Xunit;
 using Object = UnityEngine.Object;
 
@@ -68,6 +69,38 @@ public class EnemyTests : SceneTest
 	}
 
 	[Fact]
+	public void StickmanShootsOnlyInRangeAndSight()
+	{
+		Player(Vector3.zero);
+		EnemyStickman stickman = Spawn<EnemyStickman>("Game/Enemy", new Vector3(0f, 0f, 5f));
+		EngineHost.Run(0.05f);
+		EngineHost.Set(stickman, "_weapon", WeaponTypes.Pistol1);
+		EngineHost.Set(stickman, "_playerRadiusShoot", 10f);
+		Animation top = Get<Animation>(stickman, "_characterAnimationTop");
+		EngineHost.Run(1.5f);
+		while (top["ShootPistol"].time != 0f)
+		{
+			EngineHost.Frame();
+		}
+		float health = GameModel.Health;
+		GameModel.Player.transform.position = new Vector3(0f, 0f, -30f);
+		EngineHost.Frame();
+		Assert.Equal(health, GameModel.Health);
+
+		// A wall in a group of walls blocks the sight line.
+		stickman.transform.position = new Vector3(0f, 0f, -20f);
+		stickman.GetComponent<NavMeshAgent>().speed = 0f;
+		GameObject wall = new GameObject("Wall");
+		wall.transform.parent = new GameObject("Walls").transform;
+		wall.transform.position = new Vector3(0f, 0f, -25f);
+		wall.transform.localScale = new Vector3(20f, 20f, 1f);
+		wall.AddComponent<BoxCollider>();
+		health = GameModel.Health;
+		EngineHost.Run(2f);
+		Assert.Equal(health, GameModel.Health);
+	}
+
+	[Fact]
 	public void ZombieAndMeleeStickman()
 	{
 		Player(Vector3.zero);
@@ -104,6 +137,11 @@ public class EnemyTests : SceneTest
 		EngineHost.Run(8f);
 		Assert.True(spider.transform.position.z <= 17f);
 		Assert.True(Count("LavaBall(Clone)") > 0);
+		float z = spider.transform.position.z;
+		GameModel.Player.transform.position = new Vector3(0f, 0f, -40f);
+		EngineHost.Run(3f);
+		Assert.True(spider.transform.position.z < z - 5f);
+		GameModel.Player.transform.position = Vector3.zero;
 		Object.Destroy(spider.gameObject);
 		foreach (GameObject ball in EngineHost.Objects.Where(go => go.name == "LavaBall(Clone)").ToList())
 		{
@@ -169,6 +207,8 @@ public class EnemyTests : SceneTest
 		stickman.GetDamage(1f, false);
 		Assert.Equal(0, Count("Ragdoll(Clone)"));
 		stickman.GetDamage(0.01f, false);
+		Assert.Equal(1, Count("Ragdoll(Clone)"));
+		stickman.GetDamage(1f, false);
 		Assert.Equal(1, Count("Ragdoll(Clone)"));
 		Assert.Equal(0, GameModel.Kills);
 	}

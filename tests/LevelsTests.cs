@@ -44,15 +44,20 @@ public class LevelsTests : SceneTest
 		Assert.True(Shown("UIGameComplete"));
 		Assert.Equal(12, GameModel.LevelUnlocked);
 
+		// Death while the win for a cleared level is still pending is a loss.
 		Time.timeScale = 1f;
 		Object.FindObjectOfType<GameControllerLevels>().OnRestart();
 		EngineHost.Run(0.2f);
+		ClearEnemies();
+		EngineHost.Run(5f);
 		GameModel.DecreaseHealthByAttack(1f);
 		Assert.Contains("ShowInterstialGameOverLevels", Log.ToString());
 		EngineHost.Run(0.9f);
 		Assert.False(Shown("UIGameOver"));
 		EngineHost.Run(0.2f);
 		Assert.True(Shown("UIGameOver"));
+		EngineHost.Run(1f);
+		Assert.False(Shown("UIGameComplete"));
 	}
 
 	[Fact]

@@ -186,6 +186,18 @@ public class SurvivalTests : SceneTest
 		Assert.Equal(1, FoodPickups());
 		Assert.Equal(1, Count("SpawnPickup"));
 
+		// Something other than the player touching the pickups leaves them, and the spawners, as they are.
+		GameObject weapon = new GameObject("Weapon");
+		weapon.AddComponent<Rigidbody>();
+		weapon.AddComponent<BoxCollider>();
+		EngineHost.Frame();
+		weapon.transform.position = healthSpawner.transform.position;
+		EngineHost.Frame();
+		Assert.True(health.activeSelf);
+		EngineHost.Run(50f);
+		Assert.Equal(1, FoodPickups());
+		Object.Destroy(weapon);
+
 		GameModel.Food = 0.9f;
 		GameModel.DecreaseHealthByAttack(0.8f);
 		player.transform.position = Vector3.zero;
