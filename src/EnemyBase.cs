@@ -116,18 +116,18 @@ public class EnemyBase : MonoBehaviour
 	/// </summary>
 	public void FindClosestTarget()
 	{
-		Transform transform = null;
-		float num = 10000f;
+		Transform closest = null;
+		float closestDist = 10000f;
 		_targetIsPlayer = false;
 		for (int i = 0; i < GameModel.EnemiesList.Count; i++)
 		{
 			if (GameModel.EnemiesList[i] != this && GameModel.IsEnemy(Team, GameModel.EnemiesList[i].Team) && GameModel.EnemiesList[i] != null)
 			{
-				float num2 = Vector3.Distance(GameModel.EnemiesList[i].transform.position, base.transform.position);
-				if (num2 < num)
+				float dist = Vector3.Distance(GameModel.EnemiesList[i].transform.position, transform.position);
+				if (dist < closestDist)
 				{
-					num = num2;
-					transform = GameModel.EnemiesList[i].transform;
+					closestDist = dist;
+					closest = GameModel.EnemiesList[i].transform;
 					_targetIsPlayer = false;
 					_targetEnemyBase = GameModel.EnemiesList[i];
 				}
@@ -137,13 +137,13 @@ public class EnemyBase : MonoBehaviour
 		// is strict, a tie goes to the enemy found first.
 		if (!_friendlyToPlayer && GameModel.Player != null)
 		{
-			float num3 = Vector3.Distance(GameModel.Player.transform.position, base.transform.position);
-			if (num3 < num)
+			float playerDist = Vector3.Distance(GameModel.Player.transform.position, transform.position);
+			if (playerDist < closestDist)
 			{
-				transform = GameModel.Player.transform;
+				closest = GameModel.Player.transform;
 				_targetIsPlayer = true;
 			}
 		}
-		_target = transform;
+		_target = closest;
 	}
 }

@@ -106,17 +106,17 @@ public class EnemySpawner : MonoBehaviour
 		// If no point qualifies, _pointToSpawn keeps its previous value and the enemy appears
 		// there.
 		GeneratePoint();
-		GameObject gameObject;
+		GameObject enemy;
 		if (Random.value < 0.7f)
 		{
-			gameObject = GameFactory.CreateEnemyZombie(_pointToSpawn.position);
+			enemy = GameFactory.CreateEnemyZombie(_pointToSpawn.position);
 		}
 		else
 		{
-			gameObject = GameFactory.CreateEnemy(_pointToSpawn.position);
+			enemy = GameFactory.CreateEnemy(_pointToSpawn.position);
 		}
 		GameModel.EnemyIndex++;
-		gameObject.name = gameObject.name + "Index " + GameModel.EnemyIndex + " lastDist = " + _lastDist;
+		enemy.name = enemy.name + "Index " + GameModel.EnemyIndex + " lastDist = " + _lastDist;
 	}
 
 	/// <summary>
@@ -126,12 +126,12 @@ public class EnemySpawner : MonoBehaviour
 	private void GeneratePoint()
 	{
 		_spawnTries++;
-		int num = Random.Range(0, _positions.Length);
-		float num2 = Vector3.Distance(_positions[num].position, GameModel.Player.transform.position);
-		if (num2 > _minDistCurrent && num2 < _maxDistCurrent)
+		int index = Random.Range(0, _positions.Length);
+		float dist = Vector3.Distance(_positions[index].position, GameModel.Player.transform.position);
+		if (dist > _minDistCurrent && dist < _maxDistCurrent)
 		{
-			_pointToSpawn = _positions[num];
-			_lastDist = num2;
+			_pointToSpawn = _positions[index];
+			_lastDist = dist;
 		}
 		else if (_spawnTries < 15)
 		{

@@ -45,8 +45,8 @@ public class EnemySpider : EnemyBase
 	{
 		_characterAnimation[WALK].speed = 0.5f;
 		// Random size between 1 and 1.4 times.
-		float num = UnityEngine.Random.value * 0.4f + 1f;
-		base.transform.localScale = Vector3.one * num;
+		float scale = UnityEngine.Random.value * 0.4f + 1f;
+		base.transform.localScale = Vector3.one * scale;
 		// Init is delayed briefly, presumably so that other setup, such as the player reference,
 		// exists first.
 		Invoke("Init", 0.01f);
@@ -103,19 +103,19 @@ public class EnemySpider : EnemyBase
 
 	public void CreateLavaBall()
 	{
-		float num = Vector3.Distance(base.transform.position, _target.position);
-		GameObject gameObject = GameFactory.CreateLavaBall(_lavaBallPos.position);
-		Rigidbody component = gameObject.GetComponent<Rigidbody>();
-		Debug.Log("dist = " + num);
+		float dist = Vector3.Distance(base.transform.position, _target.position);
+		GameObject lavaBall = GameFactory.CreateLavaBall(_lavaBallPos.position);
+		Rigidbody body = lavaBall.GetComponent<Rigidbody>();
+		Debug.Log("dist = " + dist);
 		// Targets further than 10 units get a stronger throw, 1000 against 300 along the facing
 		// direction.
-		if (num > 10f)
+		if (dist > 10f)
 		{
-			component.AddForce(base.transform.forward * 1000f);
+			body.AddForce(base.transform.forward * 1000f);
 		}
 		else
 		{
-			component.AddForce(base.transform.forward * 300f);
+			body.AddForce(base.transform.forward * 300f);
 		}
 	}
 
@@ -139,14 +139,14 @@ public class EnemySpider : EnemyBase
 			_characterAnimation.Play(WALK);
 		}
 		UpdateCanSeePlayer();
-		float num = 0f;
+		float dist = 0f;
 		if (_target != null)
 		{
 			_agent.SetDestination(_target.position);
-			num = Vector3.Distance(base.transform.position, _target.position);
+			dist = Vector3.Distance(base.transform.position, _target.position);
 			// The spider keeps closing in until it is inside its shooting radius and has had line
 			// of sight for 1.3 seconds in a row.
-			if (num > _playerRadiusShoot || _timeSeeingPlayer < 1.3f)
+			if (dist > _playerRadiusShoot || _timeSeeingPlayer < 1.3f)
 			{
 				_agent.SetDestination(_target.position);
 			}
@@ -204,10 +204,10 @@ public class EnemySpider : EnemyBase
 			UpdateCanSeePlayer();
 			Debug.Log("_timeSeeingPlayer = " + _timeSeeingPlayer);
 			base.transform.LookAt(_target);
-			float num = Vector3.Distance(base.transform.position, _target.position);
+			float dist = Vector3.Distance(base.transform.position, _target.position);
 			// The extra 2 units over the stop radius give hysteresis, so the spider does not flip
 			// between following and idling at the edge.
-			if (num > _playerRadiusShoot + 2f)
+			if (dist > _playerRadiusShoot + 2f)
 			{
 				StartFollow();
 			}
@@ -240,10 +240,10 @@ public class EnemySpider : EnemyBase
 		base.transform.LookAt(_target);
 		if (_target != null)
 		{
-			float num = Vector3.Distance(base.transform.position, _target.position);
+			float dist = Vector3.Distance(base.transform.position, _target.position);
 			// Both state switches wait until the Shoot clip time is zero, so a shot is not cut off
 			// midway.
-			if ((num > _playerRadiusShoot + 2f || !_canSeePlayer) && _characterAnimation["Shoot"].time == 0f)
+			if ((dist > _playerRadiusShoot + 2f || !_canSeePlayer) && _characterAnimation["Shoot"].time == 0f)
 			{
 				StartFollow();
 			}

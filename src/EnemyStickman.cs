@@ -60,12 +60,12 @@ public class EnemyStickman : EnemyBase
 	/// </summary>
 	public void OnPlayersFriendlySpeech()
 	{
-		float num = Vector3.Distance(base.transform.position, GameModel.Player.transform.position);
+		float dist = Vector3.Distance(base.transform.position, GameModel.Player.transform.position);
 		if (IsFriendlyToPlayer)
 		{
 			PlayFriendlyDialog();
 		}
-		else if (num < 50f)
+		else if (dist < 50f)
 		{
 			if (_canBeFriendly && !IsEnemyFriendNearStickman())
 			{
@@ -120,8 +120,8 @@ public class EnemyStickman : EnemyBase
 
 	public override void OnStart()
 	{
-		float num = UnityEngine.Random.value * 0.4f + 1f;
-		base.transform.localScale = Vector3.one * num;
+		float scale = UnityEngine.Random.value * 0.4f + 1f;
+		base.transform.localScale = Vector3.one * scale;
 		// This subscription is paired with the unsubscribe in OnDisableOverride, so the handler
 		// does not outlive the object.
 		GameModel.OnFriendlySpeech += OnPlayersFriendlySpeech;
@@ -239,10 +239,10 @@ public class EnemyStickman : EnemyBase
 		_ = 0f;
 		if (_target != null)
 		{
-			float num = Vector3.Distance(base.transform.position, _target.position);
+			float dist = Vector3.Distance(base.transform.position, _target.position);
 			// Unlike the spider, the stickman only needs 0.3 seconds of sight before it stops to
 			// shoot.
-			if (num > _playerRadiusShoot || _timeSeeingPlayer < 0.3f)
+			if (dist > _playerRadiusShoot || _timeSeeingPlayer < 0.3f)
 			{
 				_agent.SetDestination(_target.position);
 			}
@@ -310,8 +310,8 @@ public class EnemyStickman : EnemyBase
 		{
 			UpdateCanSeeTarget();
 			base.transform.LookAt(_target);
-			float num = Vector3.Distance(base.transform.position, _target.position);
-			if (num > _playerRadiusShoot + 2f)
+			float dist = Vector3.Distance(base.transform.position, _target.position);
+			if (dist > _playerRadiusShoot + 2f)
 			{
 				StartFollow();
 			}
@@ -337,15 +337,15 @@ public class EnemyStickman : EnemyBase
 		{
 			if (GameModel.Player != null)
 			{
-				float num = GameModel.Player.cc.velocity.magnitude;
-				float num2 = WeaponsModel.WeaponsDamageDict[_weapon];
+				float velocityMag = GameModel.Player.cc.velocity.magnitude;
+				float damage = WeaponsModel.WeaponsDamageDict[_weapon];
 				// A player moving faster than 2 units per second takes only 30% damage. Damage is
 				// scaled by frame time, so the weapon values work as rates.
-				if (num > 2f)
+				if (velocityMag > 2f)
 				{
-					num2 *= 0.3f;
+					damage *= 0.3f;
 				}
-				GameModel.DecreaseHealthByAttack(num2 * Time.deltaTime);
+				GameModel.DecreaseHealthByAttack(damage * Time.deltaTime);
 				GameModel.OnHealthChangedInvoke();
 				_lastImpactTime = Time.timeSinceLevelLoad;
 				GameObject gameObject = GameFactory.CreateBloodImpact(_target.transform.position, base.transform.rotation);
@@ -381,8 +381,8 @@ public class EnemyStickman : EnemyBase
 		}
 		if (_target != null)
 		{
-			float num = Vector3.Distance(base.transform.position, _target.position);
-			if (num > _playerRadiusShoot + 2f || !_canSeeTarget)
+			float dist = Vector3.Distance(base.transform.position, _target.position);
+			if (dist > _playerRadiusShoot + 2f || !_canSeeTarget)
 			{
 				StartFollow();
 			}
@@ -421,8 +421,8 @@ public class EnemyStickman : EnemyBase
 		// A weapon only drops when the stickman dies within 30 units of the player.
 		if (GameModel.Player != null && Vector3.Distance(base.transform.position, GameModel.Player.transform.position) < 30f)
 		{
-			GameObject obj = GameFactory.CreateWeaponPickup(_weapon, _weaponDropPos.position);
-			obj.name += "DROPPED!!";
+			GameObject pickup = GameFactory.CreateWeaponPickup(_weapon, _weaponDropPos.position);
+			pickup.name += "DROPPED!!";
 		}
 		UnityEngine.Object.Destroy(base.gameObject);
 	}

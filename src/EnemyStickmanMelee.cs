@@ -49,9 +49,9 @@ public class EnemyStickmanMelee : EnemyBase
 		}
 		// Size is between 0.45 and 0.85 times. Reach grows with it: a scale of 0.5 gives an attack
 		// distance of 3 + 1.5 = 4.5.
-		float num = UnityEngine.Random.value * 0.4f + 0.45f;
-		base.transform.localScale = Vector3.one * num;
-		_minAttackDist += num * 3f;
+		float scale = UnityEngine.Random.value * 0.4f + 0.45f;
+		base.transform.localScale = Vector3.one * scale;
+		_minAttackDist += scale * 3f;
 		Invoke("Init", 0.01f);
 	}
 
@@ -114,10 +114,10 @@ public class EnemyStickmanMelee : EnemyBase
 	{
 		if (base.transform != null && _target != null)
 		{
-			float num = Vector3.Distance(base.transform.position, _target.position);
+			float dist = Vector3.Distance(base.transform.position, _target.position);
 			// A hit only lands if the target is still within 2 units when the 0.2 second delay
 			// ends.
-			if (num <= 2f)
+			if (dist <= 2f)
 			{
 				CausePlayerDamage();
 			}
@@ -155,14 +155,14 @@ public class EnemyStickmanMelee : EnemyBase
 		_ = 0f;
 		if (_target != null)
 		{
-			float num = Vector3.Distance(base.transform.position, _target.position);
+			float dist = Vector3.Distance(base.transform.position, _target.position);
 			// The melee fighter chases up to 20 units past its detection range. Within its attack
 			// distance plus 0.5 it attacks, and beyond the chase range it idles.
-			if (num < _minDetectDist + 20f && num > _minAttackDist)
+			if (dist < _minDetectDist + 20f && dist > _minAttackDist)
 			{
 				_agent.SetDestination(_target.position);
 			}
-			else if (num <= _minAttackDist + 0.5f)
+			else if (dist <= _minAttackDist + 0.5f)
 			{
 				StartAttack();
 			}
@@ -216,13 +216,13 @@ public class EnemyStickmanMelee : EnemyBase
 		{
 			UpdateCanSeePlayer();
 			base.transform.LookAt(_target);
-			float num = Vector3.Distance(base.transform.position, _target.position);
+			float dist = Vector3.Distance(base.transform.position, _target.position);
 			// From idle it resumes chasing whenever the target is inside the detection distance.
-			if (num < _minDetectDist)
+			if (dist < _minDetectDist)
 			{
 				StartFollow();
 			}
-			else if (num <= _minAttackDist)
+			else if (dist <= _minAttackDist)
 			{
 				StartAttack();
 			}
@@ -235,15 +235,15 @@ public class EnemyStickmanMelee : EnemyBase
 		{
 			return;
 		}
-		float num = GameModel.Player.cc.velocity.magnitude;
+		float velocityMag = GameModel.Player.cc.velocity.magnitude;
 		// Random damage rate from 0 to 2 per second, cut to 30% while the player moves faster than
 		// 2 units per second.
-		float num2 = UnityEngine.Random.value * 2f;
-		if (num > 2f)
+		float damage = UnityEngine.Random.value * 2f;
+		if (velocityMag > 2f)
 		{
-			num2 *= 0.3f;
+			damage *= 0.3f;
 		}
-		GameModel.DecreaseHealthByAttack(num2 * Time.deltaTime);
+		GameModel.DecreaseHealthByAttack(damage * Time.deltaTime);
 		GameModel.OnHealthChangedInvoke();
 		_lastImpactTime = Time.timeSinceLevelLoad;
 		_ = GameFactory.CreateBloodImpact(_target.transform.position, base.transform.rotation);
@@ -261,8 +261,8 @@ public class EnemyStickmanMelee : EnemyBase
 		base.transform.eulerAngles = new Vector3(0f, base.transform.eulerAngles.y, 0f);
 		if (_target != null)
 		{
-			float num = Vector3.Distance(base.transform.position, _target.position);
-			if (num > _minAttackDist + 1f)
+			float dist = Vector3.Distance(base.transform.position, _target.position);
+			if (dist > _minAttackDist + 1f)
 			{
 				StartFollow();
 			}
@@ -275,14 +275,14 @@ public class EnemyStickmanMelee : EnemyBase
 
 	public override void CreateRagdoll()
 	{
-		GameObject gameObject = GameFactory.CreateRagdoll(base.transform.position, base.transform.rotation);
-		gameObject.transform.localScale = Vector3.one * base.transform.localScale.x;
+		GameObject ragdoll = GameFactory.CreateRagdoll(base.transform.position, base.transform.rotation);
+		ragdoll.transform.localScale = Vector3.one * base.transform.localScale.x;
 		// The chosen weapon is detached and given physics so that it falls on its own. The ragdoll
 		// matches this enemy's scale and is removed after 15 seconds.
 		_weapons[weaponIndexToSet].transform.parent = base.transform.parent;
 		_weapons[weaponIndexToSet].AddComponent<Rigidbody>();
 		_weapons[weaponIndexToSet].AddComponent<BoxCollider>();
-		gameObject.AddComponent<DestroyAfterTime>().TimerMax = 15f;
+		ragdoll.AddComponent<DestroyAfterTime>().TimerMax = 15f;
 	}
 
 	public override void OnDie(bool byPlayer)
