@@ -92,7 +92,7 @@ public class EnemySpawner : MonoBehaviour
 	{
 		// The int Range excludes its upper bound, so this yields 1 or 2 minus kills. It is clamped
 		// to 1, so with 5 kills it becomes 1.
-		_timer = (float)Random.Range(1, 3) - GameModel.Kills;
+		_timer = Random.Range(1, 3) - GameModel.Kills;
 		if (_timer < 1f)
 		{
 			_timer = 1f;

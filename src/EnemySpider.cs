@@ -69,7 +69,6 @@ public class EnemySpider : EnemyBase
 		WeaponsModel.Init();
 		// Each spider stops at its own random range between the two inspector limits.
 		_playerRadiusShoot = UnityEngine.Random.Range(_attackDistMin, _attackDistMax);
-		Array values = Enum.GetValues(typeof(WeaponTypes));
 		StartFollow();
 	}
 
@@ -172,7 +171,6 @@ public class EnemySpider : EnemyBase
 			return;
 		}
 		RaycastHit hitInfo;
-		Ray ray = default(Ray);
 		Vector3 position = base.transform.position;
 		// The ray starts 2 units above the pivot so that the floor does not block it.
 		position.y += 2f;
@@ -224,10 +222,9 @@ public class EnemySpider : EnemyBase
 		{
 			return;
 		}
-		_ = GameModel.Player.cc.velocity.magnitude;
 		GameModel.OnHealthChangedInvoke();
 		_lastImpactTime = Time.timeSinceLevelLoad;
-		GameObject gameObject = GameFactory.CreateBloodImpact(_target.transform.position, base.transform.rotation);
+		GameFactory.CreateBloodImpact(_target.transform.position, base.transform.rotation);
 	}
 
 	private void ActionShoot()

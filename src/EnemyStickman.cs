@@ -236,7 +236,6 @@ public class EnemyStickman : EnemyBase
 			_characterAnimationLegs.Play("Run");
 		}
 		UpdateCanSeeTarget();
-		_ = 0f;
 		if (_target != null)
 		{
 			float dist = Vector3.Distance(base.transform.position, _target.position);
@@ -279,7 +278,6 @@ public class EnemyStickman : EnemyBase
 			return;
 		}
 		RaycastHit hitInfo;
-		Ray ray = default(Ray);
 		Vector3 position = base.transform.position;
 		position.y += 2f;
 		if (Physics.Raycast(position, _target.position - position, out hitInfo))
@@ -348,7 +346,7 @@ public class EnemyStickman : EnemyBase
 				GameModel.DecreaseHealthByAttack(damage * Time.deltaTime);
 				GameModel.OnHealthChangedInvoke();
 				_lastImpactTime = Time.timeSinceLevelLoad;
-				GameObject gameObject = GameFactory.CreateBloodImpact(_target.transform.position, base.transform.rotation);
+				GameFactory.CreateBloodImpact(_target.transform.position, base.transform.rotation);
 			}
 		}
 		else
@@ -358,7 +356,7 @@ public class EnemyStickman : EnemyBase
 			// the movement reduction.
 			_targetEnemyBase.GetDamage(amount * Time.deltaTime, byPlayer: false);
 			_lastImpactTime = Time.timeSinceLevelLoad;
-			GameObject gameObject2 = GameFactory.CreateBloodImpact(_target.transform.position, base.transform.rotation);
+			GameFactory.CreateBloodImpact(_target.transform.position, base.transform.rotation);
 		}
 	}
 
@@ -408,7 +406,6 @@ public class EnemyStickman : EnemyBase
 	{
 		// The stickman is removed before the ragdoll and the events, so listeners no longer see it
 		// in the list.
-		int index = GameModel.EnemiesList.IndexOf(this);
 		GameModel.RemoveEnemy(this);
 		CreateRagdoll();
 		if (byPlayer)

@@ -79,8 +79,6 @@ public class EnemyStickmanMelee : EnemyBase
 		}
 		_target = GameModel.Player.transform;
 		WeaponsModel.Init();
-		Array values = Enum.GetValues(typeof(WeaponTypes));
-		System.Random random = new System.Random();
 		// Half health: one hit of more than 0.5 kills.
 		_health = 0.5f;
 		StartFollow();
@@ -152,7 +150,6 @@ public class EnemyStickmanMelee : EnemyBase
 			_characterAnimation.Play("Run");
 		}
 		UpdateCanSeePlayer();
-		_ = 0f;
 		if (_target != null)
 		{
 			float dist = Vector3.Distance(base.transform.position, _target.position);
@@ -186,7 +183,6 @@ public class EnemyStickmanMelee : EnemyBase
 			return;
 		}
 		RaycastHit hitInfo;
-		Ray ray = default(Ray);
 		Vector3 position = base.transform.position;
 		position.y += 2f;
 		if (Physics.Raycast(position, _target.position - position, out hitInfo))
@@ -246,7 +242,7 @@ public class EnemyStickmanMelee : EnemyBase
 		GameModel.DecreaseHealthByAttack(damage * Time.deltaTime);
 		GameModel.OnHealthChangedInvoke();
 		_lastImpactTime = Time.timeSinceLevelLoad;
-		_ = GameFactory.CreateBloodImpact(_target.transform.position, base.transform.rotation);
+		GameFactory.CreateBloodImpact(_target.transform.position, base.transform.rotation);
 	}
 
 	private void ActionAttack()

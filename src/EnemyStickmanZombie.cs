@@ -98,9 +98,6 @@ public class EnemyStickmanZombie : EnemyBase {
 		
 		WeaponsModel.Init();
 		
-		var values = Enum.GetValues(typeof(WeaponTypes));
-		System.Random random = new System.Random();
-		
 		
 		// Health is fixed at 0.5 for every zombie of this type.
 		_health =  0.5f;
@@ -294,8 +291,6 @@ public class EnemyStickmanZombie : EnemyBase {
 		{
 			if(GameModel.Player != null)
 			{
-				float velocityMag = GameModel.Player.cc.velocity.magnitude;
-				
 				float decreaseDamage = UnityEngine.Random.value*10f;
 				// Damage is a random 0 to 10 scaled by one frame's deltaTime, so each hit removes
 				// only a small amount.
@@ -304,7 +299,7 @@ public class EnemyStickmanZombie : EnemyBase {
 				
 				_lastImpactTime = Time.timeSinceLevelLoad;			
 				
-				GameObject bl = GameFactory.CreateBloodImpact(_target.transform.position,transform.rotation);
+				GameFactory.CreateBloodImpact(_target.transform.position,transform.rotation);
 		
 		
 			}
@@ -316,7 +311,7 @@ public class EnemyStickmanZombie : EnemyBase {
 			_targetEnemyBase.GetDamage(decreaseDamage*UnityEngine.Time.deltaTime,false);
 			
 			_lastImpactTime = Time.timeSinceLevelLoad;	
-			GameObject bl = GameFactory.CreateBloodImpact(_target.transform.position,transform.rotation);
+			GameFactory.CreateBloodImpact(_target.transform.position,transform.rotation);
 		
 		}
 	
@@ -373,7 +368,6 @@ public class EnemyStickmanZombie : EnemyBase {
 
 	public override void OnDie(bool byPlayer)
 	{
-		int index = GameModel.EnemiesList.IndexOf(this);
 		GameModel.RemoveEnemy(this);
 
 		CreateRagdoll();
@@ -396,7 +390,6 @@ public class EnemyStickmanZombie : EnemyBase {
 	{
 		// Unlike OnDie, this always raises the kill event even though the player did not kill it.
 		GameModel.OnKillEnemyInvoke();
-		int index = GameModel.EnemiesList.IndexOf(this);
 		GameModel.RemoveEnemy(this);
 		
 		

@@ -90,7 +90,7 @@ public class GameController : MonoBehaviour {
 		
 		if(GameObject.Find("Music") == null)
 		{		
-			GameObject musicGo = GameObject.Instantiate(_musicPrefab) as GameObject;
+			GameObject musicGo = GameObject.Instantiate(_musicPrefab);
 			musicGo.name = _musicPrefab.name;
 		}
 		_enemySpawner.StartSpawn();

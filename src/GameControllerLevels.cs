@@ -63,7 +63,7 @@ public class GameControllerLevels : MonoBehaviour {
 		
 		if(GameObject.Find("Music") == null)
 		{		
-			GameObject musicGo = GameObject.Instantiate(_musicPrefab) as GameObject;
+			GameObject musicGo = GameObject.Instantiate(_musicPrefab);
 			musicGo.name = _musicPrefab.name;
 		}
 		
