@@ -240,11 +240,11 @@ public class EnemySpider : EnemyBase
 			float dist = Vector3.Distance(base.transform.position, _target.position);
 			// Both state switches wait until the Shoot clip time is zero, so a shot is not cut off
 			// midway.
-			if ((dist > _playerRadiusShoot + 2f || !_canSeePlayer) && _characterAnimation["Shoot"].time == 0f)
+			if ((dist > _playerRadiusShoot + 2f || !_canSeePlayer) && _characterAnimation[SHOOT].time == 0f)
 			{
 				StartFollow();
 			}
-			else if (_characterAnimation["Shoot"].time == 0f && _canSeePlayer)
+			else if (_characterAnimation[SHOOT].time == 0f && _canSeePlayer)
 			{
 				StartShoot();
 			}

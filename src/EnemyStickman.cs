@@ -186,7 +186,7 @@ public class EnemyStickman : EnemyBase
 	private void StartFollow()
 	{
 		_weaponsView.SetWeaponFiring(isFiring: false, forceAssign: true, _weapon);
-		_characterAnimationLegs.Play("Run");
+		_characterAnimationLegs.Play(RUN);
 		_action = ActionFollow;
 	}
 
@@ -194,7 +194,7 @@ public class EnemyStickman : EnemyBase
 	{
 		_weaponsView.SetWeaponFiring(isFiring: false, forceAssign: true, _weapon);
 		_agent.SetDestination(base.transform.position);
-		_characterAnimationLegs.Play("Idle");
+		_characterAnimationLegs.Play(IDLE);
 		_action = ActionIdle;
 	}
 
@@ -233,7 +233,7 @@ public class EnemyStickman : EnemyBase
 		}
 		if (!_characterAnimationLegs.isPlaying)
 		{
-			_characterAnimationLegs.Play("Run");
+			_characterAnimationLegs.Play(RUN);
 		}
 		UpdateCanSeeTarget();
 		if (_target != null)
@@ -395,7 +395,7 @@ public class EnemyStickman : EnemyBase
 	/// The clip name is built from the weapon category, so each category needs a matching "Shoot"
 	/// clip.
 	/// </summary>
-	public string ShootAnimationName => "Shoot" + WeaponsModel.GetWeaponsCategory(_weapon);
+	public string ShootAnimationName => SHOOT + WeaponsModel.GetWeaponsCategory(_weapon);
 
 	public override void CreateRagdoll()
 	{

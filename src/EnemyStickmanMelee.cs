@@ -97,14 +97,14 @@ public class EnemyStickmanMelee : EnemyBase
 
 	private void StartFollow()
 	{
-		_characterAnimation.Play("Run");
+		_characterAnimation.Play(RUN);
 		_action = ActionFollow;
 	}
 
 	private void StartIdle()
 	{
 		_agent.SetDestination(base.transform.position);
-		_characterAnimation.Play("Idle");
+		_characterAnimation.Play(IDLE);
 		_action = ActionIdle;
 	}
 
@@ -125,7 +125,7 @@ public class EnemyStickmanMelee : EnemyBase
 	private void StartAttack()
 	{
 		_action = ActionAttack;
-		_characterAnimation.Play("Attack");
+		_characterAnimation.Play(ATTACK);
 		Invoke("TryCauseDamageFromAttack", 0.2f);
 		UnityEngine.Debug.Log("StartAttack!" + Time.timeSinceLevelLoad);
 	}
@@ -147,7 +147,7 @@ public class EnemyStickmanMelee : EnemyBase
 		}
 		if (!_characterAnimation.isPlaying)
 		{
-			_characterAnimation.Play("Run");
+			_characterAnimation.Play(RUN);
 		}
 		UpdateCanSeePlayer();
 		if (_target != null)

@@ -133,10 +133,10 @@ public class GameControllerLevels : MonoBehaviour {
 				
 				LogFlurryLevelEvent("SetGameWin");
 				
-				Debug.Log("SetGameWin "+" GameModel.LevelIndex="+GameModel.LevelIndex+" , GameModel.LevelIndexMax = "+15);
+				Debug.Log("SetGameWin "+" GameModel.LevelIndex="+GameModel.LevelIndex+" , GameModel.LevelIndexMax = "+GameModel.LevelIndexMax);
 				// Level 15 is the last; winning it shows completion and does not unlock a further
 				// level.
-				if(GameModel.LevelIndex >= 15)
+				if(GameModel.LevelIndex >= GameModel.LevelIndexMax)
 				{
 					_gameView.SetGameCompleteUI();
 				}
@@ -152,9 +152,9 @@ public class GameControllerLevels : MonoBehaviour {
 						}
 						
 						
-						if(GameModel.LevelUnlocked >15)
+						if(GameModel.LevelUnlocked >GameModel.LevelIndexMax)
 						{
-							GameModel.LevelUnlocked = 15;
+							GameModel.LevelUnlocked = GameModel.LevelIndexMax;
 						}					
 						
 						_gameView.SetGameWinUI();
@@ -223,9 +223,9 @@ public class GameControllerLevels : MonoBehaviour {
 	{
 		GameModel.LevelIndex ++;
 		
-		if(GameModel.LevelIndex > 15)
+		if(GameModel.LevelIndex > GameModel.LevelIndexMax)
 		{
-			GameModel.LevelIndex = 15;
+			GameModel.LevelIndex = GameModel.LevelIndexMax;
 		}
 
 		LogFlurryLevelEvent("OnNextLevel");		
