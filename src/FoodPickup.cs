@@ -22,15 +22,15 @@ public class FoodPickup : MonoBehaviour {
 			
 			// Gain is 0.4 to 0.8; whatever would push Food above 1 becomes health. For example,
 			// Food 0.9 plus 0.5 gives 0.4 health.
-			float healthIncrement = 0.4f + UnityEngine.Random.value*0.4f;
+			float foodIncrement = 0.4f + UnityEngine.Random.value*0.4f;
 			
-			float newV = (GameModel.Food+healthIncrement) -1f;
+			float overflow = (GameModel.Food+foodIncrement) -1f;
 			// Food gets an extra 0.1 beyond the increment used for the overflow.
-			GameModel.Food+=healthIncrement+0.1f;
+			GameModel.Food+=foodIncrement+0.1f;
 			
-			if(newV > 0)
+			if(overflow > 0)
 			{
-				GameModel.AddHealth(newV);
+				GameModel.AddHealth(overflow);
 			}
 			
 			GameModel.LogFlurryEvent("Pickup Food");

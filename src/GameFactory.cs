@@ -82,10 +82,10 @@ public class GameFactory  {
 		return CreateGameObject(str,position,Quaternion.identity);	
 	}
 	
-	public static GameObject CreateFoodPickup(FoodTypes weapon, Vector3 position)
+	public static GameObject CreateFoodPickup(FoodTypes food, Vector3 position)
 	{
 		// Prefabs must be named "Pickup" plus the FoodTypes name.
-		string str = FOOD_PICKUPS_PATH+weapon;
+		string str = FOOD_PICKUPS_PATH+food;
 		return CreateGameObject(str,position,Quaternion.identity);	
 	}
 	
