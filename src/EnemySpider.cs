@@ -46,7 +46,7 @@ public class EnemySpider : EnemyBase
 		_characterAnimation[WALK].speed = 0.5f;
 		// Random size between 1 and 1.4 times.
 		float scale = UnityEngine.Random.value * 0.4f + 1f;
-		base.transform.localScale = Vector3.one * scale;
+		transform.localScale = Vector3.one * scale;
 		// Init is delayed briefly, presumably so that other setup, such as the player reference,
 		// exists first.
 		Invoke("Init", 0.01f);
@@ -88,7 +88,7 @@ public class EnemySpider : EnemyBase
 
 	private void StartIdle()
 	{
-		_agent.SetDestination(base.transform.position);
+		_agent.SetDestination(transform.position);
 		_characterAnimation.Play(IDLE);
 		_action = ActionIdle;
 	}
@@ -102,7 +102,7 @@ public class EnemySpider : EnemyBase
 
 	public void CreateLavaBall()
 	{
-		float dist = Vector3.Distance(base.transform.position, _target.position);
+		float dist = Vector3.Distance(transform.position, _target.position);
 		GameObject lavaBall = GameFactory.CreateLavaBall(_lavaBallPos.position);
 		Rigidbody body = lavaBall.GetComponent<Rigidbody>();
 		Debug.Log("dist = " + dist);
@@ -110,11 +110,11 @@ public class EnemySpider : EnemyBase
 		// direction.
 		if (dist > 10f)
 		{
-			body.AddForce(base.transform.forward * 1000f);
+			body.AddForce(transform.forward * 1000f);
 		}
 		else
 		{
-			body.AddForce(base.transform.forward * 300f);
+			body.AddForce(transform.forward * 300f);
 		}
 	}
 
@@ -142,7 +142,7 @@ public class EnemySpider : EnemyBase
 		if (_target != null)
 		{
 			_agent.SetDestination(_target.position);
-			dist = Vector3.Distance(base.transform.position, _target.position);
+			dist = Vector3.Distance(transform.position, _target.position);
 			// The spider keeps closing in until it is inside its shooting radius and has had line
 			// of sight for 1.3 seconds in a row.
 			if (dist > _playerRadiusShoot || _timeSeeingPlayer < 1.3f)
@@ -171,7 +171,7 @@ public class EnemySpider : EnemyBase
 			return;
 		}
 		RaycastHit hitInfo;
-		Vector3 position = base.transform.position;
+		Vector3 position = transform.position;
 		// The ray starts 2 units above the pivot so that the floor does not block it.
 		position.y += 2f;
 		if (Physics.Raycast(position, _target.position - position, out hitInfo))
@@ -201,8 +201,8 @@ public class EnemySpider : EnemyBase
 		{
 			UpdateCanSeePlayer();
 			Debug.Log("_timeSeeingPlayer = " + _timeSeeingPlayer);
-			base.transform.LookAt(_target);
-			float dist = Vector3.Distance(base.transform.position, _target.position);
+			transform.LookAt(_target);
+			float dist = Vector3.Distance(transform.position, _target.position);
 			// The extra 2 units over the stop radius give hysteresis, so the spider does not flip
 			// between following and idling at the edge.
 			if (dist > _playerRadiusShoot + 2f)
@@ -224,7 +224,7 @@ public class EnemySpider : EnemyBase
 		}
 		GameModel.OnHealthChangedInvoke();
 		_lastImpactTime = Time.timeSinceLevelLoad;
-		GameFactory.CreateBloodImpact(_target.transform.position, base.transform.rotation);
+		GameFactory.CreateBloodImpact(_target.transform.position, transform.rotation);
 	}
 
 	private void ActionShoot()
@@ -234,10 +234,10 @@ public class EnemySpider : EnemyBase
 			StartIdle();
 		}
 		UpdateCanSeePlayer();
-		base.transform.LookAt(_target);
+		transform.LookAt(_target);
 		if (_target != null)
 		{
-			float dist = Vector3.Distance(base.transform.position, _target.position);
+			float dist = Vector3.Distance(transform.position, _target.position);
 			// Both state switches wait until the Shoot clip time is zero, so a shot is not cut off
 			// midway.
 			if ((dist > _playerRadiusShoot + 2f || !_canSeePlayer) && _characterAnimation[SHOOT].time == 0f)
@@ -253,7 +253,7 @@ public class EnemySpider : EnemyBase
 
 	public override void CreateRagdoll()
 	{
-		GameFactory.CreateSpiderRagdoll(base.transform.position, base.transform.rotation);
+		GameFactory.CreateSpiderRagdoll(transform.position, transform.rotation);
 	}
 
 	public override void OnDie(bool byPlayer)
@@ -266,6 +266,6 @@ public class EnemySpider : EnemyBase
 		// The spider leaves the shared list before its object is destroyed, so that targeting
 		// loops do not meet a dead entry.
 		GameModel.EnemiesList.Remove(this);
-		UnityEngine.Object.Destroy(base.gameObject);
+		UnityEngine.Object.Destroy(gameObject);
 	}
 }

@@ -60,7 +60,7 @@ public class EnemyStickman : EnemyBase
 	/// </summary>
 	public void OnPlayersFriendlySpeech()
 	{
-		float dist = Vector3.Distance(base.transform.position, GameModel.Player.transform.position);
+		float dist = Vector3.Distance(transform.position, GameModel.Player.transform.position);
 		if (IsFriendlyToPlayer)
 		{
 			PlayFriendlyDialog();
@@ -121,7 +121,7 @@ public class EnemyStickman : EnemyBase
 	public override void OnStart()
 	{
 		float scale = UnityEngine.Random.value * 0.4f + 1f;
-		base.transform.localScale = Vector3.one * scale;
+		transform.localScale = Vector3.one * scale;
 		// This subscription is paired with the unsubscribe in OnDisableOverride, so the handler
 		// does not outlive the object.
 		GameModel.OnFriendlySpeech += OnPlayersFriendlySpeech;
@@ -193,7 +193,7 @@ public class EnemyStickman : EnemyBase
 	private void StartIdle()
 	{
 		_weaponsView.SetWeaponFiring(isFiring: false, forceAssign: true, _weapon);
-		_agent.SetDestination(base.transform.position);
+		_agent.SetDestination(transform.position);
 		_characterAnimationLegs.Play(IDLE);
 		_action = ActionIdle;
 	}
@@ -238,7 +238,7 @@ public class EnemyStickman : EnemyBase
 		UpdateCanSeeTarget();
 		if (_target != null)
 		{
-			float dist = Vector3.Distance(base.transform.position, _target.position);
+			float dist = Vector3.Distance(transform.position, _target.position);
 			// Unlike the spider, the stickman only needs 0.3 seconds of sight before it stops to
 			// shoot.
 			if (dist > _playerRadiusShoot || _timeSeeingPlayer < 0.3f)
@@ -278,7 +278,7 @@ public class EnemyStickman : EnemyBase
 			return;
 		}
 		RaycastHit hitInfo;
-		Vector3 position = base.transform.position;
+		Vector3 position = transform.position;
 		position.y += 2f;
 		if (Physics.Raycast(position, _target.position - position, out hitInfo))
 		{
@@ -307,8 +307,8 @@ public class EnemyStickman : EnemyBase
 		if (_target != null)
 		{
 			UpdateCanSeeTarget();
-			base.transform.LookAt(_target);
-			float dist = Vector3.Distance(base.transform.position, _target.position);
+			transform.LookAt(_target);
+			float dist = Vector3.Distance(transform.position, _target.position);
 			if (dist > _playerRadiusShoot + 2f)
 			{
 				StartFollow();
@@ -346,7 +346,7 @@ public class EnemyStickman : EnemyBase
 				GameModel.DecreaseHealthByAttack(damage * Time.deltaTime);
 				GameModel.OnHealthChangedInvoke();
 				_lastImpactTime = Time.timeSinceLevelLoad;
-				GameFactory.CreateBloodImpact(_target.transform.position, base.transform.rotation);
+				GameFactory.CreateBloodImpact(_target.transform.position, transform.rotation);
 			}
 		}
 		else
@@ -356,7 +356,7 @@ public class EnemyStickman : EnemyBase
 			// the movement reduction.
 			_targetEnemyBase.GetDamage(amount * Time.deltaTime, byPlayer: false);
 			_lastImpactTime = Time.timeSinceLevelLoad;
-			GameFactory.CreateBloodImpact(_target.transform.position, base.transform.rotation);
+			GameFactory.CreateBloodImpact(_target.transform.position, transform.rotation);
 		}
 	}
 
@@ -367,7 +367,7 @@ public class EnemyStickman : EnemyBase
 			StartIdle();
 		}
 		UpdateCanSeeTarget();
-		base.transform.LookAt(_target);
+		transform.LookAt(_target);
 		// Continuous weapons hit at most about once every 0.03 seconds.
 		if (_lastImpactTime < Time.timeSinceLevelLoad - 0.03f)
 		{
@@ -379,7 +379,7 @@ public class EnemyStickman : EnemyBase
 		}
 		if (_target != null)
 		{
-			float dist = Vector3.Distance(base.transform.position, _target.position);
+			float dist = Vector3.Distance(transform.position, _target.position);
 			if (dist > _playerRadiusShoot + 2f || !_canSeeTarget)
 			{
 				StartFollow();
@@ -399,7 +399,7 @@ public class EnemyStickman : EnemyBase
 
 	public override void CreateRagdoll()
 	{
-		GameFactory.CreateRagdoll(base.transform.position, base.transform.rotation);
+		GameFactory.CreateRagdoll(transform.position, transform.rotation);
 	}
 
 	public override void OnDie(bool byPlayer)
@@ -416,11 +416,11 @@ public class EnemyStickman : EnemyBase
 			GameModel.OnKillEnemyInvoke();
 		}
 		// A weapon only drops when the stickman dies within 30 units of the player.
-		if (GameModel.Player != null && Vector3.Distance(base.transform.position, GameModel.Player.transform.position) < 30f)
+		if (GameModel.Player != null && Vector3.Distance(transform.position, GameModel.Player.transform.position) < 30f)
 		{
 			GameObject pickup = GameFactory.CreateWeaponPickup(_weapon, _weaponDropPos.position);
 			pickup.name += "DROPPED!!";
 		}
-		UnityEngine.Object.Destroy(base.gameObject);
+		UnityEngine.Object.Destroy(gameObject);
 	}
 }

@@ -50,7 +50,7 @@ public class EnemyStickmanMelee : EnemyBase
 		// Size is between 0.45 and 0.85 times. Reach grows with it: a scale of 0.5 gives an attack
 		// distance of 3 + 1.5 = 4.5.
 		float scale = UnityEngine.Random.value * 0.4f + 0.45f;
-		base.transform.localScale = Vector3.one * scale;
+		transform.localScale = Vector3.one * scale;
 		_minAttackDist += scale * 3f;
 		Invoke("Init", 0.01f);
 	}
@@ -103,16 +103,16 @@ public class EnemyStickmanMelee : EnemyBase
 
 	private void StartIdle()
 	{
-		_agent.SetDestination(base.transform.position);
+		_agent.SetDestination(transform.position);
 		_characterAnimation.Play(IDLE);
 		_action = ActionIdle;
 	}
 
 	private void TryCauseDamageFromAttack()
 	{
-		if (base.transform != null && _target != null)
+		if (transform != null && _target != null)
 		{
-			float dist = Vector3.Distance(base.transform.position, _target.position);
+			float dist = Vector3.Distance(transform.position, _target.position);
 			// A hit only lands if the target is still within 2 units when the 0.2 second delay
 			// ends.
 			if (dist <= 2f)
@@ -152,7 +152,7 @@ public class EnemyStickmanMelee : EnemyBase
 		UpdateCanSeePlayer();
 		if (_target != null)
 		{
-			float dist = Vector3.Distance(base.transform.position, _target.position);
+			float dist = Vector3.Distance(transform.position, _target.position);
 			// The melee fighter chases up to 20 units past its detection range. Within its attack
 			// distance plus 0.5 it attacks, and beyond the chase range it idles.
 			if (dist < _minDetectDist + 20f && dist > _minAttackDist)
@@ -183,7 +183,7 @@ public class EnemyStickmanMelee : EnemyBase
 			return;
 		}
 		RaycastHit hitInfo;
-		Vector3 position = base.transform.position;
+		Vector3 position = transform.position;
 		position.y += 2f;
 		if (Physics.Raycast(position, _target.position - position, out hitInfo))
 		{
@@ -211,8 +211,8 @@ public class EnemyStickmanMelee : EnemyBase
 		if (_target != null)
 		{
 			UpdateCanSeePlayer();
-			base.transform.LookAt(_target);
-			float dist = Vector3.Distance(base.transform.position, _target.position);
+			transform.LookAt(_target);
+			float dist = Vector3.Distance(transform.position, _target.position);
 			// From idle it resumes chasing whenever the target is inside the detection distance.
 			if (dist < _minDetectDist)
 			{
@@ -242,7 +242,7 @@ public class EnemyStickmanMelee : EnemyBase
 		GameModel.DecreaseHealthByAttack(damage * Time.deltaTime);
 		GameModel.OnHealthChangedInvoke();
 		_lastImpactTime = Time.timeSinceLevelLoad;
-		GameFactory.CreateBloodImpact(_target.transform.position, base.transform.rotation);
+		GameFactory.CreateBloodImpact(_target.transform.position, transform.rotation);
 	}
 
 	private void ActionAttack()
@@ -252,12 +252,12 @@ public class EnemyStickmanMelee : EnemyBase
 			StartIdle();
 		}
 		UpdateCanSeePlayer();
-		base.transform.LookAt(_target);
+		transform.LookAt(_target);
 		// Keeps only the yaw, so the body does not tilt towards a target that is higher or lower.
-		base.transform.eulerAngles = new Vector3(0f, base.transform.eulerAngles.y, 0f);
+		transform.eulerAngles = new Vector3(0f, transform.eulerAngles.y, 0f);
 		if (_target != null)
 		{
-			float dist = Vector3.Distance(base.transform.position, _target.position);
+			float dist = Vector3.Distance(transform.position, _target.position);
 			if (dist > _minAttackDist + 1f)
 			{
 				StartFollow();
@@ -271,11 +271,11 @@ public class EnemyStickmanMelee : EnemyBase
 
 	public override void CreateRagdoll()
 	{
-		GameObject ragdoll = GameFactory.CreateRagdoll(base.transform.position, base.transform.rotation);
-		ragdoll.transform.localScale = Vector3.one * base.transform.localScale.x;
+		GameObject ragdoll = GameFactory.CreateRagdoll(transform.position, transform.rotation);
+		ragdoll.transform.localScale = Vector3.one * transform.localScale.x;
 		// The chosen weapon is detached and given physics so that it falls on its own. The ragdoll
 		// matches this enemy's scale and is removed after 15 seconds.
-		_weapons[weaponIndexToSet].transform.parent = base.transform.parent;
+		_weapons[weaponIndexToSet].transform.parent = transform.parent;
 		_weapons[weaponIndexToSet].AddComponent<Rigidbody>();
 		_weapons[weaponIndexToSet].AddComponent<BoxCollider>();
 		ragdoll.AddComponent<DestroyAfterTime>().TimerMax = 15f;
@@ -289,6 +289,6 @@ public class EnemyStickmanMelee : EnemyBase
 			GameModel.OnKillEnemyInvoke();
 		}
 		GameModel.EnemiesList.Remove(this);
-		UnityEngine.Object.Destroy(base.gameObject);
+		UnityEngine.Object.Destroy(gameObject);
 	}
 }
